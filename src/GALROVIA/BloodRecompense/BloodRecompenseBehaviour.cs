@@ -283,9 +283,9 @@ namespace GALROVIA.BloodRecompense
                     foreach (Ability ab in
                              tmp.abilities)
                     {
-                        // Duplicates from temporary mods are skipped; base abilities are added
-                        // without that check.
-                        if (!mod.abilities.Contains(ab))
+                        // This ability and duplicates from temporary mods are skipped; base
+                        // abilities are added without the duplicate check.
+                        if (ab != Ability && !mod.abilities.Contains(ab))
                         {
                             mod.abilities.Add(ab);
                         }
