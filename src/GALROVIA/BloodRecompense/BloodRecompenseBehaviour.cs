@@ -159,7 +159,7 @@ namespace GALROVIA.BloodRecompense
             string name)
         {
             // Ties are broken at random among all queued cards with the matching name.
-            List<PlayableCard> valid =
+            List<PlayableCard> matches =
                 new List<PlayableCard>();
 
             foreach (PlayableCard card in opponent.Queue)
@@ -168,16 +168,16 @@ namespace GALROVIA.BloodRecompense
                     continue;
 
                 if (card.Info.name == name)
-                    valid.Add(card);
+                    matches.Add(card);
             }
 
-            if (valid.Count == 0)
+            if (matches.Count == 0)
                 return null;
 
-            return valid[
+            return matches[
                 UnityEngine.Random.Range(
                     0,
-                    valid.Count
+                    matches.Count
                 )
             ];
         }
@@ -274,14 +274,14 @@ namespace GALROVIA.BloodRecompense
 
             if (Card.TemporaryMods != null)
             {
-                foreach (CardModificationInfo tmp in
+                foreach (CardModificationInfo temporaryMod in
                          Card.TemporaryMods)
                 {
-                    if (tmp.abilities == null)
+                    if (temporaryMod.abilities == null)
                         continue;
 
                     foreach (Ability ab in
-                             tmp.abilities)
+                             temporaryMod.abilities)
                     {
                         // This ability and duplicates from temporary mods are skipped; base
                         // abilities are added without the duplicate check.
